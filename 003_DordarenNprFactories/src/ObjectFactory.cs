@@ -2,6 +2,7 @@ using Dordaren.Npr.Common;
 using Dordaren.Npr.Common.DomainModel;
 using Dordaren.Npr.Common.Repositories;
 using Dordaren.Npr.Presentation;
+using Dordaren.Npr.Presentation.Interfaces;
 
 namespace Dordaren.Npr.Factories
 {
