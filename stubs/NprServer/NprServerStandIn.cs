@@ -98,20 +98,21 @@ namespace NprServer
 
                 byte[] body;
                 string status;
+                string contentType;
 
                 if (file == null)
                 {
                     status = "404 Not Found";
+                    contentType = "text/plain";
                     body = Encoding.UTF8.GetBytes("Not found.");
                 }
                 else
                 {
                     status = "200 OK";
+                    contentType = file.EndsWith(".m3u") ? "audio/x-mpegurl" : "text/xml; charset=utf-8";
                     body = File.ReadAllBytes(file);
                 }
 
-                string contentType = file != null && file.EndsWith(".m3u") ? "audio/x-mpegurl" :
-                    file != null ? "text/xml; charset=utf-8" : "text/plain";
                 string head = string.Format(
                     "HTTP/1.1 {0}\r\nContent-Type: {1}\r\nContent-Length: {2}\r\nConnection: close\r\n\r\n",
                     status, contentType, body.Length);
