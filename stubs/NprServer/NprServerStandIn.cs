@@ -82,19 +82,14 @@ namespace NprServer
             {
                 var reader = new StreamReader(stream, Encoding.ASCII);
                 string requestLine = reader.ReadLine();
-                string host = null;
-                string line;
 
-                while (!string.IsNullOrEmpty(line = reader.ReadLine()))
+                // The headers are read only to take the whole request off the socket.
+                while (!string.IsNullOrEmpty(reader.ReadLine()))
                 {
-                    if (line.StartsWith("Host:", StringComparison.OrdinalIgnoreCase))
-                    {
-                        host = line.Substring(5).Trim();
-                    }
                 }
 
                 string[] parts = requestLine == null ? new string[0] : requestLine.Split(' ');
-                string file = parts.Length == 3 ? FindFile(parts[1], host) : null;
+                string file = parts.Length == 3 ? FindFile(parts[1]) : null;
 
                 byte[] body;
                 string status;
@@ -124,15 +119,13 @@ namespace NprServer
         }
 
         /// <summary>
-        /// The data file for an absolute-form target (or an origin-form one and its Host header),
-        /// or null when there is none.
+        /// The data file for an absolute-form target, or null when there is none.
         /// </summary>
-        private string FindFile(string target, string host)
+        private string FindFile(string target)
         {
             Uri uri;
 
-            if (!Uri.TryCreate(target, UriKind.Absolute, out uri) &&
-                !Uri.TryCreate("http://" + host + target, UriKind.Absolute, out uri))
+            if (!Uri.TryCreate(target, UriKind.Absolute, out uri))
             {
                 return null;
             }
