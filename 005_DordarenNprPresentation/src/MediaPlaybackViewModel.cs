@@ -152,11 +152,11 @@ namespace Dordaren.Npr.Presentation
       {
         if (PlayPauseText == "Pause")
         {
-          SetToPause();
+          SetToPlay();
         }
         else
         {
-          SetToPlay();
+          SetToPause();
         }
       }
 

@@ -73,6 +73,8 @@ namespace Dordaren.Npr.Presentation
             // Assigning UrlToMp3 also raises HasUrlToMp3, so the play button's visibility follows
             // the new story.
             UrlToMp3 = fromValue.UrlToMp3;
+            // The link resolved for an earlier story must not be played for this one.
+            ResolvedUrlToMp3 = null;
             UrlToWindowsMedia = fromValue.UrlToWindowsMedia;
             Author = fromValue.Author;
 
@@ -489,7 +491,7 @@ namespace Dordaren.Npr.Presentation
         /// </summary>
         private bool DoesUrlNeedToBeResolved()
         {
-            // Once a resolved URL exists, the service is not called again for this instance.
+            // Once a resolved URL exists, the service is not called again for this story.
             if (HasResolvedUrlToMp3 == true)
             {
                 return false;

@@ -38,6 +38,12 @@ namespace Dordaren.Npr.Tests
             playback.SetState("Paused");
             Assert.Equal("Play", playback.PlayPauseText);
             Assert.True(playback.IsPlayable);
+
+            playback.PlayPause();
+            Assert.Equal("Pause", playback.PlayPauseText);
+            Assert.Equal("/icons/appbar.transport.pause.rest.png", playback.PlayPauseIconUri);
+            playback.PlayPause();
+            Assert.Equal("Play", playback.PlayPauseText);
         }
 
         [Fact]

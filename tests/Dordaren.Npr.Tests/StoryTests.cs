@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Threading;
+using Dordaren.Npr.Common.DomainModel;
 using Dordaren.Npr.Presentation;
 using Dordaren.Npr.Presentation.Interfaces;
 using Xunit;
@@ -90,6 +91,12 @@ namespace Dordaren.Npr.Tests
             direct.PlayMp3();
             Assert.True(raised);
             Assert.Equal(direct.UrlToMp3, direct.ResolvedUrlToMp3);
+
+            IStory next = ViewModelLocator.Instance.ObjectFactoryInstance.Create<IStory>();
+            next.UrlToMp3 = "http://pd.npr.org/next.mp3";
+            direct.Load(next);
+            direct.PlayMp3();
+            Assert.Equal(next.UrlToMp3, direct.ResolvedUrlToMp3);
 
             IStoryViewModel silent = StandIns.Load("3").Stories[1];
             raised = false;
