@@ -62,6 +62,19 @@ namespace Dordaren.Npr.Phone
             }
         }
 
+        protected override void OnNavigatedFrom(System.Windows.Navigation.NavigationEventArgs e)
+        {
+            // A page that was left must not play the story when a later page asks for it;
+            // Button_Click subscribes again.
+            if (m_ViewModel != null &&
+                    m_ViewModel.Stories != null &&
+                    m_ViewModel.Stories.Count > 0 &&
+                    m_ViewModel.Stories[0] != null)
+            {
+                m_ViewModel.Stories[0].OnReadyToPlayMp3 -= viewModel_OnReadyToPlayMp3;
+            }
+        }
+
         /// <summary>
         /// The helper is created lazily on first call and reused afterward.
         /// </summary>

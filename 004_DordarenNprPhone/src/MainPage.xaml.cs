@@ -20,6 +20,7 @@ namespace Dordaren.Npr.Phone
             InitializeComponent();
 
             this.Loaded += new RoutedEventHandler(MainPage_Loaded);
+            this.Unloaded += new RoutedEventHandler(MainPage_Unloaded);
             PopulateVersionNumber();
         }
         #endregion
@@ -82,9 +83,23 @@ namespace Dordaren.Npr.Phone
                 m_ViewModel.Load();
             }
 
-            // Loaded can fire on each return to the page, and each time another handler is added.
+            // Loaded can fire on each return to the page, so removing before adding keeps a single
+            // handler.
+            m_ViewModel.OnSelectionChanged -=
+                new EventHandler(viewModel_OnSelectionChanged);
             m_ViewModel.OnSelectionChanged += 
                 new EventHandler(viewModel_OnSelectionChanged);
+        }
+
+        private void MainPage_Unloaded(object sender, RoutedEventArgs e)
+        {
+            // A page off the screen, such as one left in the back stack, must not navigate when
+            // the shared list's selection changes; Loaded subscribes again on return.
+            if (m_ViewModel != null)
+            {
+                m_ViewModel.OnSelectionChanged -=
+                    new EventHandler(viewModel_OnSelectionChanged);
+            }
         }
 
         void viewModel_OnSelectionChanged(object sender, EventArgs e)

@@ -25,6 +25,14 @@ namespace Dordaren.Npr.Phone
             {
                 StartPlaybackPositionSyncThread();
 
+                // The timer stops while the control is off the screen and starts again on return.
+                this.Loaded += (sender, e) => StartPlaybackPositionSyncThread();
+                this.Unloaded += (sender, e) =>
+                {
+                    m_PlaybackPositionSync.Dispose();
+                    m_PlaybackPositionSync = null;
+                };
+
                 m_ButtonImage.DataContext = this.ViewModelInstance;
 
                 if (ViewModelBase.IsInDesignModeStatic)
@@ -95,8 +103,8 @@ namespace Dordaren.Npr.Phone
         {
             if (m_PlaybackPositionSync == null)
             {
-                // Fires right away and then every 1000 ms on a thread-pool thread; the timer is
-                // never disposed.
+                // Fires right away and then every 1000 ms on a thread-pool thread, until Unloaded
+                // disposes it.
                 m_PlaybackPositionSync = new Timer(SyncPlaybackPosition, null, 0, 1000);
             }
         }

@@ -48,6 +48,18 @@ namespace Dordaren.Npr.Phone
             CheckDataContextAndEventSubscriptions();
         }
 
+        protected override void OnNavigatedFrom(System.Windows.Navigation.NavigationEventArgs e)
+        {
+            // A page that was left must not play the story when a later page asks for it;
+            // OnNavigatedTo subscribes again on return.
+            IStoryViewModel vm = this.DataContext as IStoryViewModel;
+
+            if (vm != null)
+            {
+                vm.OnReadyToPlayMp3 -= new EventHandler(viewModel_OnReadyToPlayMp3);
+            }
+        }
+
         private void CheckApplicationBarHelper()
         {
             if (m_ApplicationBarHelper == null)

@@ -68,6 +68,17 @@ namespace Dordaren.Npr.Phone
             }
         }
 
+        protected override void OnNavigatedFrom(System.Windows.Navigation.NavigationEventArgs e)
+        {
+            // A page that was left must not navigate when the shared list's selection changes;
+            // OnNavigatedTo subscribes again on return.
+            if (m_ViewModel != null)
+            {
+                m_ViewModel.OnSelectionChanged -=
+                    new System.EventHandler(viewModel_OnSelectionChanged);
+            }
+        }
+
         private void CheckApplicationBarHelper()
         {
             if (m_ApplicationBarHelper == null)
