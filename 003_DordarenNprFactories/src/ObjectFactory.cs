@@ -2,7 +2,6 @@ using Dordaren.Npr.Common;
 using Dordaren.Npr.Common.DomainModel;
 using Dordaren.Npr.Common.Repositories;
 using Dordaren.Npr.Presentation;
-using Dordaren.Npr.Presentation.Interfaces;
 
 namespace Dordaren.Npr.Factories
 {
@@ -168,91 +167,91 @@ namespace Dordaren.Npr.Factories
             // not implement it.
             if (type.Name == "IObjectIdentity")
             {
-                return (IObjectIdentity)new Dordaren.Npr.Common.ObjectIdentity() as T;
+                return new Dordaren.Npr.Common.ObjectIdentity() as T;
             }
             else if (type.Name == "IRssFeedItemList")
             {
-                return (IRssFeedItemList)new Dordaren.Npr.Business.RssFeedItemList() as T;
+                return new Dordaren.Npr.Business.RssFeedItemList() as T;
             }
             else if (type.Name == "IRssFeedItem")
             {
-                return (IRssFeedItem)new Dordaren.Npr.Business.RssFeedItem() as T;
+                return new Dordaren.Npr.Business.RssFeedItem() as T;
             }
             else if (type.Name == "IFeed")
             {
-                return (IFeed)new Dordaren.Npr.Business.Feed() as T;
+                return new Dordaren.Npr.Business.Feed() as T;
             }
             else if (type.Name == "IFeedItem")
             {
-                return (IFeedItem)new Dordaren.Npr.Business.FeedItem() as T;
+                return new Dordaren.Npr.Business.FeedItem() as T;
             }
             else if (type.Name == "IFeedDomainService")
             {
-                return (IFeedDomainService)PrivateCreateFeedDomainService() as T;
+                return PrivateCreateFeedDomainService() as T;
             }
             else if (type.Name == "IFeedXmlAdapter")
             {
                 // The adapters and repositories get this factory so they can create their own
                 // domain objects through the same catalog.
-                return (IFeedXmlAdapter)new Dordaren.Npr.DataAccess.FeedXmlAdapter(this) as T;
+                return new Dordaren.Npr.DataAccess.FeedXmlAdapter(this) as T;
             }
             else if (type.Name == "IAllProgramsViewModel")
             {
                 // The domain service is built directly rather than through Create, giving the same
                 // registered-or-default result.
-                return (IAllProgramsViewModel)new Dordaren.Npr.Presentation.AllProgramsViewModel(this.PrivateCreateFeedDomainService(), this) as T;
+                return new Dordaren.Npr.Presentation.AllProgramsViewModel(this.PrivateCreateFeedDomainService(), this) as T;
             }
             else if (type.Name == "IProgramViewModel")
             {
-                return (IProgramViewModel)new Dordaren.Npr.Presentation.ProgramViewModel() as T;
+                return new Dordaren.Npr.Presentation.ProgramViewModel() as T;
             }
             else if (type.Name == "IRssFeedXmlAdapter")
             {
-                return (IRssFeedXmlAdapter)new Dordaren.Npr.DataAccess.RssFeedXmlAdapter(this) as T;
+                return new Dordaren.Npr.DataAccess.RssFeedXmlAdapter(this) as T;
             }
             else if (type.Name == "IFeedRepository")
             {
-                return (IFeedRepository)new Dordaren.Npr.DataAccess.FeedRepository(this) as T;
+                return new Dordaren.Npr.DataAccess.FeedRepository(this) as T;
             }
             else if (type.Name == "IStory")
             {
-                return (IStory)new Dordaren.Npr.Business.Story() as T;
+                return new Dordaren.Npr.Business.Story() as T;
             }
             else if (type.Name == "IStoryXmlAdapter")
             {
-                return (IStoryXmlAdapter)new Dordaren.Npr.DataAccess.StoryXmlAdapter(this) as T;
+                return new Dordaren.Npr.DataAccess.StoryXmlAdapter(this) as T;
             }
             else if (type.Name == "IParagraph")
             {
-                return (IParagraph)new Dordaren.Npr.Business.Paragraph() as T;
+                return new Dordaren.Npr.Business.Paragraph() as T;
             }
             else if (type.Name == "IStoryList")
             {
-                return (IStoryList)new Dordaren.Npr.Business.StoryList() as T;
+                return new Dordaren.Npr.Business.StoryList() as T;
             }
             else if (type.Name == "IStoryDomainService")
             {
-                return (IStoryDomainService)PrivateCreateStoryDomainService() as T;
+                return PrivateCreateStoryDomainService() as T;
             }
             else if (type.Name == "IStoryRepository")
             {
-                return (IStoryRepository)new Dordaren.Npr.DataAccess.StoryRepository(this) as T;
+                return new Dordaren.Npr.DataAccess.StoryRepository(this) as T;
             }
             else if (type.Name == "IStoryListViewModel")
             {
-                return (IStoryListViewModel)new Dordaren.Npr.Presentation.StoryListViewModel(this.Create<IStoryDomainService>(), this) as T;
+                return new Dordaren.Npr.Presentation.StoryListViewModel(this.Create<IStoryDomainService>(), this) as T;
             }
             else if (type.Name == "IStoryViewModel")
             {
-                return (IStoryViewModel)new Dordaren.Npr.Presentation.StoryViewModel(this.Create<IStoryDomainService>(), this) as T;
+                return new Dordaren.Npr.Presentation.StoryViewModel(this.Create<IStoryDomainService>(), this) as T;
             }
             else if (type.Name == "IParagraphViewModel")
             {
-                return (IParagraphViewModel)new Dordaren.Npr.Presentation.ParagraphViewModel() as T;
+                return new Dordaren.Npr.Presentation.ParagraphViewModel() as T;
             }
             else if (type.Name == "IMediaPlaybackViewModel")
             {
-                return (IMediaPlaybackViewModel)new Dordaren.Npr.Presentation.MediaPlaybackViewModel() as T;
+                return new Dordaren.Npr.Presentation.MediaPlaybackViewModel() as T;
             }
             // Any interface not listed above ends here, including ones registered through a
             // configuration; only IFeedDomainService and IStoryDomainService consult the
