@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Dordaren.Npr.Presentation.Interfaces;
 using System;
 using Microsoft.Phone.Shell;
-using System.Text;
 using System.Xml.Linq;
 using Dordaren.Npr.Common;
 using Dordaren.Npr.Presentation;
@@ -26,7 +25,6 @@ namespace Dordaren.Npr.Phone
 
             try
             {
-                StringBuilder writer = new StringBuilder();
                 string xml = GetStateValue(ViewModelSerializerBase.SERIALIZATION_KEY_STORY_LIST);
 
                 if (string.IsNullOrEmpty(xml) == true)

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Text;
 using Dordaren.Npr.Common;
 using Dordaren.Npr.Presentation.Interfaces;
 using Dordaren.Npr.Presentation;
@@ -85,7 +84,7 @@ namespace Dordaren.Npr.Phone
             XmlUtility.SetChildElement(toElement, "OrganizationUrl", story.OrganizationUrl);
             // Duration is written as a double, and Deserialize reads it back through the overload
             // typed by its default of 0.
-            XmlUtility.SetChildElement(toElement, "Duration", (double)story.Duration);
+            XmlUtility.SetChildElement(toElement, "Duration", story.Duration);
             XmlUtility.SetChildElement(toElement, "UrlToMp3", story.UrlToMp3);
             XmlUtility.SetChildElement(toElement, "UrlToWindowsMedia", story.UrlToWindowsMedia);
             XmlUtility.SetChildElement(toElement, "Author", story.Author);
@@ -217,8 +216,6 @@ namespace Dordaren.Npr.Phone
             {
                 try
                 {
-                    StringBuilder sb = new StringBuilder();
-
                     string storyDocumentText = GetStateValue(SERIALIZATION_KEY_STORY);
 
                     if (string.IsNullOrEmpty(storyDocumentText) == true)
