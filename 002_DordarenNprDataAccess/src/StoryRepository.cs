@@ -184,9 +184,9 @@ namespace Dordaren.Npr.DataAccess
         WebResponse response = action.Request.EndGetResponse(asyncResult);
         using (StreamReader sr = new StreamReader(response.GetResponseStream()))
         {
-          string m3uFilePath = sr.ReadToEnd();
+          string m3uFileText = sr.ReadToEnd();
 
-          StringReader stringReader = new StringReader(m3uFilePath);
+          StringReader stringReader = new StringReader(m3uFileText);
 
           string urlToMp3File = stringReader.ReadLine();
 

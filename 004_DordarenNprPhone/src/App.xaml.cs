@@ -130,8 +130,8 @@ namespace Dordaren.Npr.Phone
                     StoryListViewModelSerializer storyListSerializer = new StoryListViewModelSerializer();
                     storyListSerializer.Deserialize();
 
-                    ProgramViewModelSerializer storySerializer = new ProgramViewModelSerializer();
-                    storySerializer.Deserialize();
+                    ProgramViewModelSerializer programSerializer = new ProgramViewModelSerializer();
+                    programSerializer.Deserialize();
                 }
                 else if (resumeValue == ViewModelSerializerBase.SERIALIZATION_KEY_RESUME_ACTION_HOURLY_NEWS)
                 {
@@ -181,8 +181,8 @@ namespace Dordaren.Npr.Phone
                     StoryListViewModelSerializer storyListSerializer = new StoryListViewModelSerializer();
                     storyListSerializer.Serialize();
 
-                    ProgramViewModelSerializer storySerializer = new ProgramViewModelSerializer();
-                    storySerializer.Serialize();
+                    ProgramViewModelSerializer programSerializer = new ProgramViewModelSerializer();
+                    programSerializer.Serialize();
 
                     ViewModelSerializerBase.SetResumeActionToProgram();
                 }

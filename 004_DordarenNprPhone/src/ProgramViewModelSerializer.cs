@@ -82,17 +82,16 @@ namespace Dordaren.Npr.Phone
 
 
         /// <summary>
-        /// The parameter is named story but holds a program; the element names written here must
-        /// match those PopulateFromDocument reads, or a resumed program comes back with empty
-        /// fields.
+        /// The element names written here must match those PopulateFromDocument reads, or a resumed
+        /// program comes back with empty fields.
         /// </summary>
-        private void WriteToDocument(XDocument document, IProgramViewModel story)
+        private void WriteToDocument(XDocument document, IProgramViewModel program)
         {
             XElement element = document.Root;
 
-            element.SetChildElement("Id", story.Id);
-            element.SetChildElement("Title", story.Title);
-            element.SetChildElement("AdditionalInformation", story.AdditionalInformation);
+            element.SetChildElement("Id", program.Id);
+            element.SetChildElement("Title", program.Title);
+            element.SetChildElement("AdditionalInformation", program.AdditionalInformation);
         }
 
 
