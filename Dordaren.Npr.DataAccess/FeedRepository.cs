@@ -38,13 +38,13 @@ namespace Dordaren.Npr.DataAccess
       }
 
       // The resource holds the XML document itself, which is passed straight to the adapter.
-      string query = DataAccessResources.NprAllPrograms;
+      string allProgramsXml = DataAccessResources.NprAllPrograms;
 
       IFeedXmlAdapter adapter = ObjectFactoryInstance.Create<IFeedXmlAdapter>();
 
       IFeed returnValue = ObjectFactoryInstance.Create<IFeed>();
 
-      adapter.Adapt(query, returnValue);
+      adapter.Adapt(allProgramsXml, returnValue);
 
       action.Notify(returnValue);
     }

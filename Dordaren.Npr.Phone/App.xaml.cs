@@ -37,10 +37,9 @@ namespace Dordaren.Npr.Phone
             // InitializeComponent, so XAML bindings that refer to it can resolve.
             Dordaren.Npr.Presentation.ViewModelLocator.CreateInstance(new Factories.ObjectFactory());
 
-            ViewModelLocator newValue = Dordaren.Npr.Presentation.ViewModelLocator.Instance;
             // The key "ViewModelLocatorInstance" is the name XAML resource lookups use; renaming
             // it here breaks those bindings.
-            Resources.Add("ViewModelLocatorInstance", newValue);
+            Resources.Add("ViewModelLocatorInstance", ViewModelLocator.Instance);
 
             // Standard Silverlight initialization
             InitializeComponent();

@@ -81,9 +81,7 @@ namespace Dordaren.Npr.Phone
             // With no story list instance, nothing is written and Deserialize later throws.
             if (Presentation.ViewModelLocator.Instance.StoryListInstance != null)
             {
-                IStoryListViewModel storyList = Presentation.ViewModelLocator.Instance.StoryListInstance;
-
-                Serialize(storyList);
+                Serialize(Presentation.ViewModelLocator.Instance.StoryListInstance);
             }
         }
 

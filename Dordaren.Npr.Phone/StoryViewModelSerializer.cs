@@ -21,9 +21,7 @@ namespace Dordaren.Npr.Phone
         {
             if (ViewModelLocator.Instance.CurrentStory != null)
             {
-                IStoryViewModel storyForSerialization = ViewModelLocator.Instance.CurrentStory;
-
-                Serialize(storyForSerialization);
+                Serialize(ViewModelLocator.Instance.CurrentStory);
             }
         }
 
